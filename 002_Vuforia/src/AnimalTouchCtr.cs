@@ -32,4 +32,10 @@ public class AnimalTouchCtr : MonoBehaviour {
 			}
 		}
 	}
+
+	// Runs once the body animation has had its two seconds, so a trigger the animator has not
+	// taken yet doesn't fire it again.
+	void Body () {
+		ani.ResetTrigger ("Body");
+	}
 }
