@@ -125,7 +125,7 @@ namespace UnityEngine
 
 	public class Camera : Component
 	{
-		public static Camera main => Engine.objects.SelectMany(o => o.components).OfType<Camera>().FirstOrDefault();
+		public static Camera main => Engine.All<Camera>().FirstOrDefault();
 
 		// The screen point is the world x,y; the ray starts at the camera's depth and runs along +z.
 		public Ray ScreenPointToRay(Vector3 position) => new Ray(new Vector3(position.x, position.y, transform.position.z), new Vector3(0, 0, 1));
@@ -138,7 +138,7 @@ namespace UnityEngine
 		{
 			hitInfo = new RaycastHit
 			{
-				collider = Engine.objects.SelectMany(o => o.components).OfType<Collider>()
+				collider = Engine.All<Collider>()
 					.Where(c => c.enabled && Math.Abs(c.transform.position.x - ray.origin.x) <= 0.5f && Math.Abs(c.transform.position.y - ray.origin.y) <= 0.5f && c.transform.position.z + 0.5f >= ray.origin.z)
 					.OrderBy(c => c.transform.position.z).FirstOrDefault()
 			};
@@ -245,10 +245,13 @@ namespace UnityEngine
 		internal static string nextScene;
 		public static string scene;
 
+		// Every component of type T in the scene.
+		internal static IEnumerable<T> All<T>() => objects.SelectMany(o => o.components).OfType<T>();
+
 		// One frame: Start for new behaviours, Update for all, due invokes, then a scene load.
 		public static void Frame()
 		{
-			List<MonoBehaviour> behaviours = objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+			List<MonoBehaviour> behaviours = All<MonoBehaviour>().ToList();
 			foreach (MonoBehaviour b in behaviours.Where(b => !b.started))
 			{
 				b.started = true;
