@@ -52,8 +52,9 @@ public class FlashcardTests
 	[Fact]
 	public void FoundTargetShowsAndSaysItsWordLostTargetHidesAndStops()
 	{
-		string found = Run("track bear TRACKED");
+		string found = Run("track bear DETECTED", "track bear TRACKED");
 		Assert.True(Shown("bear"));
+		Assert.Single(Target("bear").GetComponentsInChildren<Transform>(true), t => t.name == "Environment(Clone)");
 		Assert.True(Voice("bear").isPlaying);
 		Assert.Contains("bear voice plays bear1", found);
 		Assert.Contains("Trackable bear found", found);

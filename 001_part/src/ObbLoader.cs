@@ -53,6 +53,8 @@ public class ObbLoader : MonoBehaviour
 		else
 			if (Time.frameCount % 80 == 60)
 			messageText.text = currentState + "...";
+		else
+			return;
 		messageText.text += "\n" + currentProgress;
 	}
 

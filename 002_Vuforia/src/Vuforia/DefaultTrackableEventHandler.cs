@@ -26,7 +26,7 @@ namespace Vuforia
         
         void Start()
         {
-            // Loaded once here and instantiated on every find.
+            // Loaded once here and instantiated on a find when no copy is shown.
             model = Resources.Load<GameObject>("Environment");
             mTrackableBehaviour = GetComponent<TrackableBehaviour>();
             // Without a TrackableBehaviour on this object, no state changes ever arrive.
@@ -87,7 +87,8 @@ namespace Vuforia
             
             // Parented to the target so it follows the card. The reference is kept so
             // OnTrackingLost can destroy it.
-            obj=Instantiate(model, transform);
+            if (!obj)
+                obj=Instantiate(model, transform);
             // The clip name comes from the GameObject name. A target named "lion" loads "lion1",
             // so asset names must match target names.
             aud.clip = Resources.Load<AudioClip>("AR_audio/US flashcard wordlist+sentences/" + transform.name + "1");
